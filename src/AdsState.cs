@@ -1,0 +1,8 @@
+public enum AdsState
+{
+	AdsState_loadOk,
+	AdsState_loadError,
+	AdsState_playOk = 100,
+	AdsState_playError,
+	AdsState_close,
+}

@@ -1,0 +1,11 @@
+namespace ByteDance.Union
+{
+    public interface IInteractionAdInteractionListener
+    {
+        void OnAdClicked();
+
+        void OnAdShow();
+        void OnAdDismiss();
+        void onAdRemoved();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IUIManager
+{
+    void Init();
+    void Show();
+    void Hide();
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate int InputInfoBoxDelegate(int type, string inpoutStr);

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum LogType
+{
+    LogType_good,
+    LogType_error,
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+
+public delegate void NetWorkTimeDel(TimeState info);

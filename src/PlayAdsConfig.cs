@@ -1,0 +1,6 @@
+public struct PlayAdsConfig
+{
+    public int playDays;
+    public int curShowType;
+    public int curPlayCount;
+}

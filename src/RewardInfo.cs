@@ -1,0 +1,5 @@
+public struct RewardInfo
+{
+    public RewardType type;
+    public long rewardvalue;
+}

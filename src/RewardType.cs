@@ -1,0 +1,6 @@
+public enum RewardType
+{
+	RewardType_money,
+	RewardType_time,
+	RewardType_zhuanshi,
+}
