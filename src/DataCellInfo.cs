@@ -1405,3 +1405,64 @@ public struct ShaTanCell
         return price * 100000000;
     }
 }
+
+/// <summary>
+/// 菜谱界面的格子信息
+/// </summary>
+public class CaiCellInfo : CellDataInfo
+{
+    /// <summary>
+    /// 菜的类型，每个菜系10道菜
+    /// </summary>
+    public CaiType Caitype;
+
+    /// <summary>
+    /// 解锁需要的制作等级，0为已解锁
+    /// </summary>
+    public int UnlockLvl;
+
+    //菜名，按CaiType的顺序
+    private static readonly string[] caiNames =
+    {
+        //鲁菜
+        "糖醋鲤鱼", "九转大肠", "葱烧海参", "油爆双脆", "德州扒鸡", "锅塌豆腐", "四喜丸子", "爆炒腰花", "奶汤蒲菜", "拔丝地瓜",
+        //川菜
+        "宫保鸡丁", "麻婆豆腐", "回锅肉", "鱼香肉丝", "水煮鱼", "夫妻肺片", "东坡肘子", "口水鸡", "辣子鸡", "开水白菜",
+        //粤菜
+        "白切鸡", "烧鹅", "蜜汁叉烧", "白灼虾", "咕噜肉", "清蒸石斑鱼", "脆皮烧肉", "豉汁蒸排骨", "干炒牛河", "虾饺",
+        //苏菜
+        "松鼠鳜鱼", "清炖蟹粉狮子头", "盐水鸭", "大煮干丝", "水晶肴肉", "扬州炒饭", "软兜长鱼", "响油鳝糊", "文思豆腐", "三套鸭",
+        //闽菜
+        "佛跳墙", "荔枝肉", "醉排骨", "海蛎煎", "沙茶面", "太极芋泥", "鸡汤汆海蚌", "南煎肝", "土笋冻", "八宝红鲟饭",
+        //浙菜
+        "西湖醋鱼", "东坡肉", "龙井虾仁", "宋嫂鱼羹", "叫化童鸡", "干炸响铃", "油焖春笋", "虾爆鳝背", "清汤越鸡", "冰糖甲鱼",
+        //湘菜
+        "剁椒鱼头", "毛氏红烧肉", "辣椒炒肉", "东安子鸡", "腊味合蒸", "口味虾", "湘西外婆菜", "永州血鸭", "发丝牛百叶", "长沙臭豆腐",
+        //徽菜
+        "臭鳜鱼", "毛豆腐", "问政山笋", "李鸿章杂烩", "符离集烧鸡", "火腿炖甲鱼", "黄山炖鸽", "徽州一品锅", "刀板香", "无为板鸭",
+    };
+
+    /// <summary>
+    /// 获取菜名
+    /// </summary>
+    /// <returns></returns>
+    public override string GetName()
+    {
+        int index = (int)this.Caitype;
+        if (index < 0 || index >= caiNames.Length)
+        {
+            return string.Empty;
+        }
+        return caiNames[index];
+    }
+
+    /// <summary>
+    /// 获取菜的说明
+    /// </summary>
+    /// <returns></returns>
+    public string GetDes()
+    {
+        string produceName = LgManager.GetProduceName((ProduceType)((int)this.Caitype / 10));
+        return string.Format("{0}经典名菜，第{1}道招牌菜谱", produceName, (int)this.Caitype % 10 + 1);
+    }
+}

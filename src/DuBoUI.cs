@@ -184,7 +184,7 @@ public class DuBoUI : MonoBehaviour,IUIManager
                 return;
             }
             long inputmoney = GetInputMoney(); 
-            long minmoney = 1;
+            BigInteger minmoney = Game.GameDataManager.GetPersionMoney();
             if (minmoney < inputmoney)
             {
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(69), LogType.LogType_error);
@@ -210,7 +210,7 @@ public class DuBoUI : MonoBehaviour,IUIManager
 
     public void RandomMoney()
     {
-        long money = 1;
+        double money = double.Parse(Game.GameDataManager.GetPersionMoney().ToString());
         float per = Random.Range(0.05f, 0.1f); //百分5到10
         long res = (long)(money * per);
         res = (res / 100) * 100;

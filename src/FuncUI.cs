@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Game;
-using Game.SetTing;
-using Sdk;
-using DradaNor.ConfigReader.Bean;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,6 +33,8 @@ public class FuncUI : MonoBehaviour, IUIManager
     private int isfirstInfo = -1;
 
     private DateTime playAdsTime;
+
+    private GameDataManager GameDataManager { get { return Game.GameDataManager; } }
     
 
 
@@ -328,7 +326,7 @@ public class FuncUI : MonoBehaviour, IUIManager
             UpdateProduceList();
         }else if (type == 1)
         {
-            if (curProduceInfo.GetProduceType() == EnumProductType.PT_CaiPin && curProduceInfo.GetMakeLvl() <= 3)
+            if (curProduceInfo.GetProduceType() == ProduceType.ProduceType_0 && curProduceInfo.GetMakeLvl() <= 3)
             {
                 var popboxInfo = new PopBoxInfo(string.Empty);
                 popboxInfo.title = LgManager.GetLgById(267);

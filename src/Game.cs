@@ -321,6 +321,7 @@ public class Game : MonoBehaviour
             GameDataManager.GameEventM.AddGameEvent(new SignInTips());
         }
         GameDataManager.GameEventM.AddGameEvent(new SaveGameInfo());
+        GameDataManager.GameEventM.AddGameEvent(new TestInfo());
         TurnBased.Reset();
         SetGameState(GameState.GameState_funcUI);
         FuncUI.UpdateTime();

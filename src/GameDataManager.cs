@@ -1,5 +1,4 @@
 using BigInteger2;
-using GameSystem;
 using LitJson;
 using System;
 using System.Collections.Generic;
@@ -8,19 +7,6 @@ using System.Text;
 using System.Xml;
 using UnityEngine;
 using System.Security.Cryptography;
-
-//角色可挖掘类型
-public enum CaiType
-{
-    CaiType_0,//土壤
-    CaiType_1,//沙土
-    CaiType_2,//岩层
-    CaiType_3,//地下水
-    CaiType_4,//前置眼
-    CaiType_5,//复眼
-
-    CaiType_Max
-}
 
 public struct CaiStructinfo
 {
@@ -568,7 +554,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
         AddShengWang(0);
         AddZhunShi(4);
 
-        for (ProduceType i = ProduceType.ProduceType_0; i < ProduceType.ProduceType_Max; i++)
+        for (ProduceType i = ProduceType.ProduceType_0; i < ProduceType.ProduceType_Count; i++)
         {
             ProduceInfo tempv = new ProduceInfo(i);
             tempv.SetUseProLvl(1);
@@ -1025,7 +1011,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
     void OpenProducemList(XmlElement elm)
     {
         produceInfoList.Clear();
-        for (ProduceType type = ProduceType.ProduceType_0; type < ProduceType.ProduceType_Max; type++)
+        for (ProduceType type = ProduceType.ProduceType_0; type < ProduceType.ProduceType_Count; type++)
         {
             ProduceInfo tempv = new ProduceInfo(type);
             produceInfoList.Add(tempv);

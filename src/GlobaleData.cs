@@ -13,6 +13,8 @@ public static class GlobaleData
 
     public const int MaxFileCount = 20;
 
+    public const int ONEMINITE = 60;
+
     public static string TimeToStr(int s)
     {
         int hour = s / 3600;

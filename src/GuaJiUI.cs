@@ -1,6 +1,4 @@
 using System.Collections;
-using Game;
-using DradaNor.ConfigReader.Bean;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -73,8 +71,8 @@ public class GuaJiUI : MonoBehaviour, IUIManager
         transform.SetAsLastSibling();
         isSelAdsNode.transform.gameObject.SetActive(false);
         var isOn = isSelAdsNode.isOn;
-        GameDataManager.SetIsAdsGuaJi(isOn);
-        GameDataManager.SaveGame();
+        Game.GameDataManager.SetIsAdsGuaJi(isOn);
+        Game.GameDataManager.SaveGame();
         StartCoroutine(BeginGuaJI());
     }
 

@@ -1,5 +1,3 @@
-using Game;
-using DradaNor.ConfigReader.Bean;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,4 +4,5 @@ public enum LogType
 {
     LogType_good,
     LogType_error,
+    LogType_normal,
 }

@@ -65,7 +65,7 @@ public class SetUI : MonoBehaviour,IUIManager  {
         int month = DateTime.Now.Month;
         int day = DateTime.Now. Day;
         bool isNowIsShenHe = (year == 2021 && month == 8 && day < 6);
-        bool isIOS = (myPlatformType == MyPlatformType.MyPlatformType_IOS);
+        bool isIOS = (myPlatformType == MyPlatformType.Platform_Ios);
         if (isNowIsShenHe && isIOS)
         {
             desText.text = string.Format("{0}\n{1}",LgManager.GetLgById(162)," ");

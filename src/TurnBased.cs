@@ -39,7 +39,7 @@ public class TurnBased : MonoBehaviour, IGameManager
 
     private bool IsEffective()
     {
-        if (Game.Instance.GetGameState() == GameState.EnterHall)
+        if (Game.Instance.GetGameState() == GameState.GameState_LoadUI)
             return false;
         return true;
     }
