@@ -143,13 +143,21 @@ public class ChengJiuManager : IGameManager
             string str = StrHadle.DecryptDES(cutSecretStr, key);
             Debug.Log("成就数据长度:" + str.Length);
 
-            string kakakuStr = str.Substring(0, str.Length - offset);
+            string kakakuStr = str.Substring(0, Mathf.Max(0, str.Length - offset));
             System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
             string signCode = StrHadle.GetMD5Hash(md5, kakakuStr);
 
             XmlDocument xml = new XmlDocument();
             xml.XmlResolver = null;
-            xml.LoadXml(str);
+            try
+            {
+                xml.LoadXml(str);
+            }
+            catch (XmlException)
+            {
+                Debug.Log("存档被修改过");
+                return;
+            }
 
             XmlNode codeNode = xml.SelectSingleNode("kakaku").LastChild;
             string saveCode = (codeNode.Attributes["time"]).Value;

@@ -816,7 +816,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
             string decryStr = StrHadle.DecryptDES(readtext, enKey);
             Debug.Log("存档数据:" + decryStr);
             //通过偏移值解析出文件
-            string fileString = decryStr.Substring(0, decryStr.Length - offset);
+            string fileString = decryStr.Substring(0, Mathf.Max(0, decryStr.Length - offset));
 
             MD5 md5hash = MD5.Create();
             string hashstr2 = StrHadle.GetMD5Hash(md5hash, fileString);
@@ -824,7 +824,15 @@ public class GameDataManager : MonoBehaviour, IGameManager
             //验证MD5码
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.LoadXml(decryStr);
+            try
+            {
+                doc.LoadXml(decryStr);
+            }
+            catch (XmlException)
+            {
+                Debug.Log("存档被修改过");
+                return false;
+            }
             XmlNode tailinfo = doc.SelectSingleNode("kakaku").LastChild;
             string warningInfo = tailinfo.Attributes["time"].Value;
             if (warningInfo.Equals(hashstr2))
@@ -964,7 +972,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
         //完整字符串
         string filestring = string.Format("{0}\n{1}\n</kakaku>", savestr, filetailstr);
 
-        string totalfilestring = string.Format(filestring, encryStr);
+        string totalfilestring = filestring;
 
         string newtotalfilestring = StrHadle.EncryptDES(totalfilestring, enKey);
 

@@ -86,7 +86,7 @@ public class OtherGame : MonoBehaviour {
             case GameType.GameType_fanhkuaiguiwei:
                 cell.gamename = "方块归位";
                 cell.iconfile = "icon-10";
-                cell.url_tap = "https://tap.example/app/100008";
+                cell.url_tap = "https://tap.example/app/100011";
                 cell.url_haoyou = "https://haoyou.example/a/100011.htm";
                 cell.url_ios = "https://ios.example/app/id100011";
                 break;

@@ -95,7 +95,7 @@ public abstract class GameTest : IDisposable
     //载入界面跑到 100% 并出现进入按钮
     protected static void Load()
     {
-        Until(() => Shows("loadui/gotogamebtn"));
+        Until(() => Shows("loadui/processText: \"100%\"") && Shows("loadui/gotogamebtn"));
     }
 
     protected static void Enter()
