@@ -15,19 +15,8 @@ public class Jobs17To25Tests : GameTest
     const string Other = "Game/otherUI/cellsPlane/othercellPrefab(Clone)";
     const string Pop = "Game/popBox/plane/";
 
-    static ProduceInfo Cuisine(int i) => Data.GetProduceInfo((ProduceType)i);
     static bool Popup => Game.Instance.PopBox.IsShowIng();
-    static long Money => long.Parse(Data.GetPersionMoney().ToString());
     static string SavePath(string name) => Path.Combine(Application.persistentDataPath, name);
-
-    //界面上某个文字（没有显示时为 null）
-    static string TextAt(string path)
-    {
-        string line = Screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + ": \""));
-        return line == null ? null : line.Substring(path.Length + 3, line.Length - path.Length - 4).Replace("\\n", "\n");
-    }
-
-    static string Toast => TextAt("Game/logTextUI/des");
 
     static void AssertPopup(string title, string des, string button)
     {
@@ -323,21 +312,16 @@ public class Jobs17To25Tests : GameTest
         //成就文件被改过（解密、改数、再加密）：不认
         Do("quit");
         string path = SavePath("makemoney_chengjiu.xml");
-        string plain = StrHadle.DecryptDES(Unshuffle(File.ReadAllText(path)), GlobaleData.GetFileKey());
+        string plain = ReadSave(path);
         string changed = Regex.Replace(plain, "editname=\"(\\d+)\"", "editname=\"99999\"");
         Assert.NotEqual(plain, changed);
-        File.WriteAllText(path, Shuffle(StrHadle.EncryptDES(changed, GlobaleData.GetFileKey())));
+        WriteSave(path, changed);
         Engine.Clear();
         Player.BuildScene();
         Enter();
         Assert.Equal(money, Data.GetPersionMoney().ToString());
         Assert.Equal(0, Data.ChengJiuM.GetEditNameCount());
     }
-
-    //存档字符的交错（同游戏的写法；密文是 Base64，长度为偶数）
-    static string Shuffle(string s) => string.Concat(s.Where((c, i) => i % 2 == 0).Concat(s.Where((c, i) => i % 2 == 1)));
-
-    static string Unshuffle(string s) => string.Concat(Enumerable.Range(0, s.Length / 2).Select(i => $"{s[i]}{s[i + s.Length / 2]}"));
 
     [Fact]
     public void OtherGamesAndLinks()

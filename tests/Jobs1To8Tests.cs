@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -11,15 +10,9 @@ public class Jobs1To8Tests : GameTest
 
     static void Click(int cell, int type) => Do("call " + Cells + "[" + cell + "] ScroViewCell.ClickEvent " + type);
 
-    static ProduceInfo Cuisine(int n) => Data.GetProduceInfo((ProduceType)n);
-
-    static long M => long.Parse(Data.GetPersionMoney().ToString());
-
     static void Pass(float seconds) => Game.Instance.UpdateEvent(seconds);
 
     static bool Popup(int id, params object[] args) => Shows("popBox/plane/des: \"" + Lg(id, args).Replace("\n", "\\n") + "\"");
-
-    static bool Toast(int id) => Shows("logTextUI/des: \"" + Lg(id) + "\"");
 
     //用 313 弹窗逐级升级（每级不到 60 秒）
     static void UpgradeTo(int cell, int level)
@@ -34,23 +27,6 @@ public class Jobs1To8Tests : GameTest
     }
 
     string SavePath => Path.Combine(SaveDir, "makemoney.xml");
-
-    //按 GameDataManager 的方式解开、重新加密存档（两半交错 + DES）
-    string ReadSave()
-    {
-        string f = File.ReadAllText(SavePath);
-        StringBuilder b = new StringBuilder();
-        for (int i = 0; i < f.Length / 2; i++) { b.Append(f[i]).Append(f[i + f.Length / 2]); }
-        return StrHadle.DecryptDES(b.ToString(), GlobaleData.GetFileKey());
-    }
-
-    void WriteSave(string xml)
-    {
-        string e = StrHadle.EncryptDES(xml, GlobaleData.GetFileKey());
-        StringBuilder even = new StringBuilder(), odd = new StringBuilder();
-        for (int i = 0; i < e.Length; i++) { (i % 2 == 0 ? even : odd).Append(e[i]); }
-        File.WriteAllText(SavePath, even.ToString() + odd.ToString());
-    }
 
     [Fact]
     public void LoadingRetriesWithoutTimeServer()
@@ -75,7 +51,7 @@ public class Jobs1To8Tests : GameTest
     public void EnterNewGameOrSave()
     {
         Enter();
-        Assert.Equal(88888, M);
+        Assert.Equal(88888, Money);
         Assert.Equal(PersonalLvl.PersonalLvl_0, Data.PersonLvl);
         string s = Screen;
         Assert.Contains("funcUI/top/hotel: \"不倒闭大" + Lg(327) + "\"", s);
@@ -89,19 +65,19 @@ public class Jobs1To8Tests : GameTest
         Click(0, -1);
         Restart();
         Enter();
-        Assert.Equal(68588, M);
+        Assert.Equal(68588, Money);
         Assert.True(Cuisine(0).IsOpen);
         Assert.True(Shows("totalMoney: \"" + Lg(46, Lg(19), "¥68,588") + "\""));
 
         //手改过的存档（金钱）被拒绝，开始新游戏
         Do("quit");
-        string xml = ReadSave();
+        string xml = ReadSave(SavePath);
         Assert.Contains("money=\"68588\"", xml);
-        WriteSave(xml.Replace("money=\"68588\"", "money=\"99999999\""));
+        WriteSave(SavePath, xml.Replace("money=\"68588\"", "money=\"99999999\""));
         Engine.Clear();
         Player.BuildScene();
         Enter();
-        Assert.Equal(88888, M);
+        Assert.Equal(88888, Money);
         Assert.False(Cuisine(0).IsOpen);
     }
 
@@ -116,7 +92,7 @@ public class Jobs1To8Tests : GameTest
         Engine.Clear();
         Player.BuildScene();
         Enter();
-        Assert.Equal(88888, M);
+        Assert.Equal(88888, Money);
         Assert.False(Cuisine(0).IsOpen);
     }
 
@@ -126,7 +102,7 @@ public class Jobs1To8Tests : GameTest
         Enter();
         Assert.True(Shows(Cells + "/Panel/unlock/cost: \"¥20,300\""));
         Click(0, -1);
-        Assert.Equal(88888 - 20300, M);
+        Assert.Equal(88888 - 20300, Money);
         Assert.True(Cuisine(0).IsOpen);
         string s = Screen;
         Assert.Contains(Cells + "[0]/name: \"" + Cuisine(0).GetName() + " (Lv.1)\"", s);
@@ -139,25 +115,25 @@ public class Jobs1To8Tests : GameTest
     {
         Enter();
         Click(0, -1);
-        long m = M;
+        long m = Money;
         //鲁菜 Lv.1：每 16 秒 ¥120
         Pass(15);
-        Assert.Equal(m, M);
+        Assert.Equal(m, Money);
         Pass(1);
-        Assert.Equal(m + 120, M);
+        Assert.Equal(m + 120, Money);
         //帧（TurnBased）推进时间
         Pass(15.5f);
-        Until(() => M > m + 120);
-        Assert.Equal(m + 240, M);
+        Until(() => Money > m + 120);
+        Assert.Equal(m + 240, Money);
         //双倍加速：8 秒一轮
         Data.DoubleJiaSuTimeEvent();
         Pass(8);
-        Assert.Equal(m + 360, M);
+        Assert.Equal(m + 360, Money);
         //声望 100（+100%）和钻石加成 0（+1000%）
         Data.AddShengWang(100);
         Data.SetZhunshiState(0);
         Pass(8);
-        Assert.Equal(m + 360 + 120 * 12, M);
+        Assert.Equal(m + 360 + 120 * 12, Money);
     }
 
     [Fact]
@@ -166,11 +142,11 @@ public class Jobs1To8Tests : GameTest
         Enter();
         Click(0, -1);
         string name = Cuisine(0).GetName();
-        long m = M;
+        long m = Money;
         Click(0, 2);
         Assert.True(Popup(313, name, "¥1,200", "00:00:15"));
         Do("call PopBox.BtnClickEvent 0");
-        Assert.Equal(m - 1200, M);
+        Assert.Equal(m - 1200, Money);
         Assert.True(Shows(Cells + "[0]/upgrade/cost: \"00:00:15\""));
         Pass(14);
         Assert.Equal(1, Cuisine(0).GetProduceLvl());
@@ -179,23 +155,23 @@ public class Jobs1To8Tests : GameTest
 
         //Lv.10 升级要 60 秒：268，看广告缩短 90%
         UpgradeTo(0, 10);
-        m = M;
+        m = Money;
         Click(0, 2);
         Assert.True(Popup(268, name, "¥21,700", "00:01:00", 90, "00:00:06"));
         Do("call PopBox.BtnClickEvent 0");
         Until(() => !Game.Instance.PopBox.IsShowIng(), 20);
-        Assert.InRange(m - M, 21700 - 120, 21700); //看广告时最多进账一轮 ¥120
+        Assert.InRange(m - Money, 21700 - 120, 21700); //看广告时最多进账一轮 ¥120
         //弹窗说 6 秒；BeginUpgrade 把 0.1f * 60 截成 5 秒（见报告）
         Assert.InRange(Cuisine(0).GetUpgradeTime(), 5f, 6f);
         Pass(6);
         Assert.Equal(11, Cuisine(0).GetProduceLvl());
 
         //钱不够：提示 69，不扣钱也不开始升级
-        m = M;
+        m = Money;
         Click(0, 2);
         Do("call PopBox.BtnClickEvent 1");
-        Assert.True(Toast(69));
-        Assert.Equal(m, M);
+        Assert.Equal(Lg(69), Toast);
+        Assert.Equal(m, Money);
         Assert.True(Cuisine(0).IsUpgradeFinish());
     }
 
@@ -205,13 +181,13 @@ public class Jobs1To8Tests : GameTest
         Enter();
         Click(0, -1);
         string name = Cuisine(0).GetName();
-        long m = M;
+        long m = Money;
         Click(0, 1);
         Assert.True(Popup(324, name, "¥600"));
         Do("call PopBox.BtnClickEvent 0");
-        Assert.Equal(m - 600, M);
+        Assert.Equal(m - 600, Money);
         Assert.Equal(2, Cuisine(0).GetMakeLvl());
-        Assert.True(Toast(330));
+        Assert.Equal(Lg(330), Toast);
         Until(() => Shows(Cells + "[0]/make/title: \"" + Lg(323) + "Lv.2\""), 2); //下一轮刷新列表
         //Lv.2、Lv.3 仍要确认
         for (int lv = 2; lv <= 3; lv++)
@@ -221,10 +197,10 @@ public class Jobs1To8Tests : GameTest
             Do("call PopBox.BtnClickEvent 0");
         }
         //Lv.4 起直接升级
-        m = M;
+        m = Money;
         Click(0, 1);
         Assert.False(Game.Instance.PopBox.IsShowIng());
-        Assert.Equal(m - 2110, M);
+        Assert.Equal(m - 2110, Money);
         Assert.Equal(5, Cuisine(0).GetMakeLvl());
     }
 
@@ -256,9 +232,9 @@ public class Jobs1To8Tests : GameTest
         Assert.Contains(R + "[1]/geticon", s);
         Assert.Contains(R + "[2]/lock: \"" + Lg(326, name, 20) + "\"", s);
         Assert.Contains("caipuUI/destitleText: \"" + Lg(329, 4) + "\"", s);
-        long m = M;
+        long m = Money;
         Pass(16);
-        Assert.Equal(m + 180, M);
+        Assert.Equal(m + 180, Money);
     }
 
     [Fact]
@@ -288,10 +264,10 @@ public class Jobs1To8Tests : GameTest
         Assert.Equal(PersonalLvl.PersonalLvl_0, Data.PersonLvl);
         //声望到 10：升到 Lv.1，奖励当前金钱的 2 倍
         Data.AddShengWang(10);
-        long m = M;
+        long m = Money;
         Pass(0);
         Assert.Equal(PersonalLvl.PersonalLvl_1, Data.PersonLvl);
-        Assert.Equal(3 * m, M);
+        Assert.Equal(3 * m, Money);
         Until(() => Game.Instance.PopBox.IsShowIng());
         Assert.True(Shows("popBox/plane/title: \"" + Lg(295) + "\""));
         Assert.True(Popup(296, LgManager.GetPersonalLvlStr2(1), GlobaleData.MoneySplit((2 * m).ToString())));

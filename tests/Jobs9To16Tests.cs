@@ -5,12 +5,8 @@ using Xunit;
 //工作 9-16：酒会、资产、骰子、成就、设置、改名、签到、双倍加速
 public class Jobs9To16Tests : GameTest
 {
-    const string Toast = "Game/logTextUI/des";
-
     //广告载入完成（载入约 0.5 秒）
     static void AdReady() => Until(() => Shows("AdsManager/information: \"OnRewardVideoAdLoad\""));
-
-    static long Money => long.Parse(Data.GetPersionMoney().ToString());
 
     //路径显示的文字
     static string Line(string path, string text) => path + ": \"" + text.Replace("\n", "\\n") + "\"";
@@ -62,14 +58,14 @@ public class Jobs9To16Tests : GameTest
         Assert.Contains(Lg(253) + ":" + Yuan(carPrice), Screen);
         //钱不够：提示 69，弹窗不关
         Do("call PopBox.BtnClickEvent 0");
-        See(Toast, Lg(69));
+        Assert.Equal(Lg(69), Toast);
         Assert.True(Game.Instance.PopBox.IsShowIng());
         Assert.Equal(88888, Money);
 
         Data.AddMoney(carPrice + beachPrice);
         Do("call PopBox.BtnClickEvent 0");
         Assert.Equal(88888 + beachPrice, Money);
-        See(Toast, Lg(257, "追风者"));
+        Assert.Equal(Lg(257, "追风者"), Toast);
         Assert.True(Shows(car + "/get"));
         See("Game/zichanUI/listContent/car/text", Lg(255, 1, 11));
         Assert.Equal(100, Data.GetShowShengWang());
@@ -82,7 +78,7 @@ public class Jobs9To16Tests : GameTest
         Do("call " + beach + " ZiChanCell.ClickEvent");
         Do("call PopBox.BtnClickEvent 0");
         Assert.Equal(88888, Money);
-        See(Toast, Lg(257, "金沙湾"));
+        Assert.Equal(Lg(257, "金沙湾"), Toast);
         Assert.True(Shows(beach + "/get"));
         Assert.Equal(300, Data.GetShowShengWang());
         See("Game/funcUI/top/shengwang", Lg(46, Lg(112), 300));
@@ -97,13 +93,13 @@ public class Jobs9To16Tests : GameTest
         string input = "Game/duboUI/inputfield";
         Do("type " + input);
         Do("call DuBoUI.BtnClick 0");
-        See(Toast, Lg(261));
+        Assert.Equal(Lg(261), Toast);
         Do("type " + input + " 88889");
         Do("call DuBoUI.BtnClick 0");
-        See(Toast, Lg(69));
+        Assert.Equal(Lg(69), Toast);
         Do("type " + input + " 5000");
         Do("call DuBoUI.BtnClick 0");
-        See(Toast, Lg(261));
+        Assert.Equal(Lg(261), Toast);
         Assert.Equal(88888, Money);
 
         //随机押注：身上钱的 5%-10%
@@ -155,7 +151,7 @@ public class Jobs9To16Tests : GameTest
 
         Do("click " + cell + "/get");
         Assert.Equal(88888 + 100000, Money);
-        See(Toast, Lg(292, sw0.GetName()));
+        Assert.Equal(Lg(292, sw0.GetName()), Toast);
         Assert.False(Shows(cell + "/get"));
         //再按一次：不再发奖
         Do("click " + cell + "/get");
@@ -238,7 +234,7 @@ public class Jobs9To16Tests : GameTest
         Assert.False(Shows("Game/signinUI/zhuanshiNode"));
         Do("call SignInUI.SureClick");
         Assert.Equal(88888 + 500, Money);
-        See(Toast, Lg(311));
+        Assert.Equal(Lg(311), Toast);
         Assert.False(Game.Instance.SignInUI.IsShowIng());
         Until(() => !Shows("Game/funcUI/signinNode"));
         //同一天第二次：不打开
@@ -257,7 +253,7 @@ public class Jobs9To16Tests : GameTest
         Assert.Equal(88888 + 500 + 2500, Money);
         Assert.Equal(4 + 5, Data.GetShowZhunshiNum());
         Assert.InRange(Data.GetDoubleJiaSuTime(), 595, 600);
-        See(Toast, Lg(312));
+        Assert.Equal(Lg(312), Toast);
     }
 
     [Fact]

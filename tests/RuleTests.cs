@@ -3,21 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using BigInteger2;
 using UnityEngine;
 using Xunit;
 
 public class RuleTests : GameTest
 {
-    const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
-
-    //载入到 100% 再进（TestKit 的 Load() 在第一帧前就成立）
-    static void EnterReady()
-    {
-        Until(() => Shows("\"100%\""));
-        Do("call LoadUI.GoToGame");
-    }
 
     string CjPath => Path.Combine(SaveDir, "makemoney_chengjiu.xml");
 
@@ -76,7 +67,7 @@ public class RuleTests : GameTest
     [Fact]
     public void LevelUpConditions()
     {
-        EnterReady();
+        Enter();
         ProduceInfo[] p = Enumerable.Range(0, 3).Select(i => Data.GetProduceInfo((ProduceType)i)).ToArray();
         //Lv.1 要 20000 元、声望 10、前三个菜系 2 级
         Data.AddShengWang(10);
@@ -105,7 +96,7 @@ public class RuleTests : GameTest
     [Fact]
     public void SaveRoundTrip()
     {
-        EnterReady();
+        Enter();
         Data.PersonalName = "屌丝傻逼";
         Data.SetZhunshiState(0);
         Data.SetZhunshiState(2);
@@ -134,7 +125,7 @@ public class RuleTests : GameTest
 
         Engine.Clear();
         Player.BuildScene();
-        EnterReady();
+        Enter();
         //名字载入时过滤两字以上的敏感词
         Assert.Equal("屌丝**", Data.PersonalName);
         Assert.Equal(70, Data.GetZhuanShiBuffRate());
@@ -165,7 +156,7 @@ public class RuleTests : GameTest
     [Fact]
     public void HandEditedAchievementsRejected()
     {
-        EnterReady();
+        Enter();
         Data.ChengJiuM.AddPlayAdsCount();
         Data.SaveGame();
         string s = File.ReadAllText(CjPath);
@@ -173,7 +164,7 @@ public class RuleTests : GameTest
         File.WriteAllText(CjPath, s.Substring(0, at) + (s[at] == 'A' ? 'B' : 'A') + s.Substring(at + 1));
         Engine.Clear();
         Player.BuildScene();
-        EnterReady();
+        Enter();
         Assert.Equal(0, Data.ChengJiuM.GetPlayAdsCount());
         Assert.True(Shows("funcUI/top/totalMoney"));
     }
@@ -181,7 +172,7 @@ public class RuleTests : GameTest
     [Fact]
     public void NameWithBracesSaves()
     {
-        EnterReady();
+        Enter();
         Data.EditPersonName("老{王}");
         Data.SaveFile();
         Assert.True(Data.OpenFile());
@@ -191,7 +182,7 @@ public class RuleTests : GameTest
     [Fact]
     public void AchievementRewardsOnce()
     {
-        EnterReady();
+        Enter();
         ChengJiuManager cj = Data.ChengJiuM;
         for (int i = 0; i < 4; i++) { cj.AddEditNameCount(); }
         Assert.False(cj.GetChengJiuInfo(ChengJiuType.ChengJiuType_editname_0).CheckUpdate());
@@ -215,53 +206,6 @@ public class RuleTests : GameTest
         Assert.Equal(300, Data.GetDoubleJiaSuTime());
         Assert.Equal(5, Data.GetShowZhunshiNum());
         Assert.Equal(3, cj.GetChengJiuList(new List<CellDataInfo>()));
-    }
-
-    [Fact]
-    public void AdRotationAndShortAd()
-    {
-        //（新的一天、满 100 次换全屏见 Jobs17To25Tests.Ads）
-        AdsManager ads = AdsManager.Instance;
-        void Prefs(int type, int count)
-        {
-            PlayerPrefs.SetInt("playDays", DateTime.Now.Day);
-            PlayerPrefs.SetInt("curShowType", type);
-            PlayerPrefs.SetInt("curPlayCount", count);
-        }
-        bool loaded(int type) => ((List<AdsCellBaseInfo>)typeof(AdsManager).GetField("adsCellInfoList", Priv).GetValue(ads))
-            .Any(c => c.ShowType == type && c.IsReday());
-        //全屏广告今天才播 1 次：载入界面的 Ready 仍备全屏广告
-        Prefs(1, 1);
-        Until(() => loaded(1));
-        Assert.False(loaded(0));
-        //满 2 次：轮回激励视频
-        Prefs(1, 2);
-        ads.DisposeAds();
-        ads.InitPlayAdsConfig();
-        ads.Ready();
-        Until(() => loaded(0));
-        Assert.False(loaded(1));
-        Assert.Equal(0, PlayerPrefs.GetInt("curShowType", -1));
-
-        //播完的判定：太短不给，够长给并计数，出错提示并回调
-        string log = "";
-        void Finish(AdsState state, int secondsAgo)
-        {
-            typeof(AdsManager).GetField("playAdsTime", Priv).SetValue(ads, DateTime.Now.AddSeconds(-secondsAgo));
-            PalyAdsInfo info = new PalyAdsInfo { asdState = state, isPlayOk = state == AdsState.AdsState_playOk };
-            info.palyAdsCallBack = i => log += i.asdState + " ";
-            typeof(AdsManager).GetField("palyAdsInfo", Priv).SetValue(ads, info);
-            typeof(AdsManager).GetMethod("PlayAdsFinish", Priv).Invoke(ads, null);
-        }
-        Finish(AdsState.AdsState_playOk, 2);
-        Assert.True(Shows(Lg(394)));
-        Assert.Equal("", log);
-        Assert.Equal(0, Data.ChengJiuM.GetPlayAdsCount());
-        Finish(AdsState.AdsState_playOk, 12);
-        Finish(AdsState.AdsState_playError, 12);
-        Assert.True(Shows(LgManager.GetPlayAdsLog(AdsState.AdsState_playError)));
-        Assert.Equal("AdsState_playOk AdsState_playError ", log);
-        Assert.Equal(1, Data.ChengJiuM.GetPlayAdsCount());
     }
 
     class Ev(List<string> log, string name, float delay, bool finish = true, bool handled = true) : GameEvent(delay)

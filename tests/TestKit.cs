@@ -6,6 +6,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -113,6 +114,33 @@ public abstract class GameTest : IDisposable
     }
 
     protected static string Lg(int id, params object[] args) => string.Format(LgManager.GetLgById(id), args);
+
+    protected static long Money => long.Parse(Data.GetPersionMoney().ToString());
+
+    protected static ProduceInfo Cuisine(int i) => Data.GetProduceInfo((ProduceType)i);
+
+    //界面上某个对象显示的文字（没有显示时为 null）
+    protected static string TextAt(string path)
+    {
+        string line = Screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + ": \""));
+        return line == null ? null : line.Substring(path.Length + 3, line.Length - path.Length - 4).Replace("\\n", "\n");
+    }
+
+    protected static string Toast => TextAt("Game/logTextUI/des");
+
+    //按存档的写法解开、重新加密（DES 的密文两半交错）
+    protected static string ReadSave(string path)
+    {
+        string f = File.ReadAllText(path);
+        string text = string.Concat(Enumerable.Range(0, f.Length / 2).Select(i => $"{f[i]}{f[i + f.Length / 2]}"));
+        return StrHadle.DecryptDES(text, GlobaleData.GetFileKey());
+    }
+
+    protected static void WriteSave(string path, string xml)
+    {
+        string e = StrHadle.EncryptDES(xml, GlobaleData.GetFileKey());
+        File.WriteAllText(path, string.Concat(e.Where((c, i) => i % 2 == 0).Concat(e.Where((c, i) => i % 2 == 1))));
+    }
 
     public void Dispose()
     {
