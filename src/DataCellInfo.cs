@@ -1448,12 +1448,7 @@ public class CaiCellInfo : CellDataInfo
     /// <returns></returns>
     public override string GetName()
     {
-        int index = (int)this.Caitype;
-        if (index < 0 || index >= caiNames.Length)
-        {
-            return string.Empty;
-        }
-        return caiNames[index];
+        return caiNames[(int)this.Caitype];
     }
 
     /// <summary>

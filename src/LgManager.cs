@@ -117,12 +117,7 @@ public static class LgManager
     public static string GetProduceName(ProduceType type)
     {
         string[] names = { "鲁菜", "川菜", "粤菜", "苏菜", "闽菜", "浙菜", "湘菜", "徽菜" };
-        int index = (int)type;
-        if (index < 0 || index >= names.Length)
-        {
-            return string.Empty;
-        }
-        return names[index];
+        return names[(int)type];
     }
 
     //获取成就名，等级类{0}为等级称号，声望和改名类{0}为序号
@@ -137,12 +132,7 @@ public static class LgManager
             "改名达人No.{0}", "改名达人No.{0}", "改名达人No.{0}", "改名达人No.{0}", "改名达人No.{0}",
             "豪车收藏家", "沙滩之主", "成就大师",
         };
-        int index = (int)type;
-        if (index < 0 || index >= names.Length)
-        {
-            return string.Empty;
-        }
-        return names[index];
+        return names[(int)type];
     }
 
     //获取成就要求，等级类{0}为等级称号，其他{0}为目标值
@@ -183,14 +173,6 @@ public static class LgManager
             "路边摊主", "小吃店老板", "餐馆老板", "酒楼掌柜", "连锁店老板", "餐饮新贵",
             "美食大亨", "餐饮集团总裁", "行业巨头", "餐饮帝王", "传奇食神",
         };
-        if (lvl < 0)
-        {
-            lvl = 0;
-        }
-        if (lvl >= names.Length)
-        {
-            lvl = names.Length - 1;
-        }
         return names[lvl];
     }
 
