@@ -74,6 +74,12 @@ public class Jobs1To8Tests : GameTest
         string xml = ReadSave(SavePath);
         Assert.Contains("money=\"68588\"", xml);
         WriteSave(SavePath, xml.Replace("money=\"68588\"", "money=\"99999999\""));
+        EnterFreshGame();
+    }
+
+    //重开：存档不被认，开始新游戏
+    static void EnterFreshGame()
+    {
         Engine.Clear();
         Player.BuildScene();
         Enter();
@@ -89,11 +95,7 @@ public class Jobs1To8Tests : GameTest
         Click(0, -1);
         Do("quit");
         File.WriteAllText(SavePath, "#" + File.ReadAllText(SavePath).Substring(1));
-        Engine.Clear();
-        Player.BuildScene();
-        Enter();
-        Assert.Equal(88888, Money);
-        Assert.False(Cuisine(0).IsOpen);
+        EnterFreshGame();
     }
 
     [Fact]
