@@ -216,6 +216,7 @@ public class ZiChanUI : MonoBehaviour,IUIManager
                 UpdateShatanInfo();
             }
             Game.GameDataManager.AddShengWang(shengwang);
+            UpdateSWInfo();
         }
         else
         {

@@ -69,6 +69,8 @@ public class Jobs9To16Tests : GameTest
         Assert.True(Shows(car + "/get"));
         See("Game/zichanUI/listContent/car/text", Lg(255, 1, 11));
         Assert.Equal(100, Data.GetShowShengWang());
+        See("Game/zichanUI/swtext", Lg(284, 100));
+        See("Game/zichanUI/swbufftext", Lg(285, "100.00%"));
         //已拥有：再买不扣钱
         Do("call " + car + " ZiChanCell.ClickEvent");
         See("Game/popBox/plane/btnlist/0/Text", Lg(258));
