@@ -2,7 +2,7 @@
  * The player: the part of the engine that Unity would play and no more. It builds the scene,
  * runs frames in real time (about 30 a second) and turns typed commands into what a player's
  * taps would do: the public handlers of the scene's components, buttons, input fields, toggles.
- * One command a line, run between two frames; "help" in README.md.
+ * One command a line, run between two frames; the commands are listed in README.md.
  */
 using System;
 using System.Collections.Concurrent;
