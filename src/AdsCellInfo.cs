@@ -241,11 +241,12 @@ public class AdsCellInfo : AdsCellBaseInfo
     }
     /// <summary>
     /// Play-side events for a reward video. Only close and video error reach LoadFinish; the other
-    /// events are only logged.
+    /// events are only logged, but a verified reward is kept for close.
     /// </summary>
     private class RewardAdInteractionListener : IRewardAdInteractionListener
     {
         private AdsCellInfo adsCellInfo;
+        private bool rewardVerify;
         public RewardAdInteractionListener(AdsCellInfo info)
         {
             adsCellInfo = info;
@@ -268,9 +269,12 @@ public class AdsCellInfo : AdsCellBaseInfo
             AdsManager.Instance.information.text = "rewardVideoAd close";
             // The ad is cleared before reporting, so IsReday is already false inside the callbacks
             // and the next Ready issues a fresh request. A close produces two reports in order:
-            // playOk, then close.
+            // playOk (only once the reward was verified), then close.
             adsCellInfo.rewardAd = null;
-            adsCellInfo.LoadFinish(AdsState.AdsState_playOk);
+            if (rewardVerify)
+            {
+                adsCellInfo.LoadFinish(AdsState.AdsState_playOk);
+            }
             adsCellInfo.LoadFinish(AdsState.AdsState_close);
         }
 
@@ -287,11 +291,12 @@ public class AdsCellInfo : AdsCellBaseInfo
             adsCellInfo.LoadFinish(AdsState.AdsState_playError);
         }
         /// <summary>
-        /// Verification is only logged. The game's success signal is the playOk sent on close,
-        /// whatever rewardVerify holds.
+        /// Verification is logged and kept: the game's success signal is the playOk sent on close,
+        /// and only a verified reward sends it.
         /// </summary>
         public void OnRewardVerify(bool rewardVerify, int rewardAmount, string rewardName)
         {
+            this.rewardVerify = rewardVerify;
             Debug.Log("verify:" + rewardVerify + " amount:" + rewardAmount + " name:" + rewardName);
             AdsManager.Instance.information.text = "verify:" + rewardVerify + " amount:" + rewardAmount + " name:" + rewardName;
         }

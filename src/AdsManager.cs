@@ -20,7 +20,7 @@ public class AdsManager : MonoBehaviour
     private AdsCellBaseInfo splashcellinfo;
     private AdsCellBaseInfo bannercellinfo;
     [SerializeField] public Text information;
-    int[] adsShowcount = new int[] { 100, 2 };
+    int[] adsShowcount = new int[] { 100, 2, 2 };
     private PalyAdsInfo palyAdsInfo;
     string[] fullScreencodeIdStr_qp = new string[] { "YOUR_FULLSCREEN_CODE_ID" };
     string[] fullScreencodeIdStr_bp = new string[] { "1111" };
@@ -196,7 +196,7 @@ public class AdsManager : MonoBehaviour
         }
 
         int adsSCount = adsShowcount.Length;
-        int nowDay = DateTime.Now.Day;
+        int nowDay = (DateTime.Now - DateTime.MinValue).Days;
         int playDay = playadsconfig.playDays;
         int curShowType = playadsconfig.curShowType;
         int curPlayCount = playadsconfig.curPlayCount;

@@ -261,7 +261,7 @@ public class ProduceInfo : CellDataInfo
     /// <param name="dt"></param>
     public void UpdateUpgradeTime(float dt)
     {
-        if (this.upgradetime < 0.001f)
+        if (this.upgradetime <= 0)
         {
             return;
         }

@@ -125,7 +125,7 @@ public class DuBoUI : MonoBehaviour,IUIManager
     private void BeginRandom()
     {
         int set_point = GetSetPoint();
-        Random.InitState(System.DateTime.Now.Second);
+        Random.InitState((int)System.DateTime.Now.Ticks);
         int pointt = Random.Range(1, 7);
         randomPoint = pointt;
         randomSize = Random.Range(40, 55); //0.1*40=4
@@ -189,7 +189,7 @@ public class DuBoUI : MonoBehaviour,IUIManager
             {
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(69), LogType.LogType_error);
             }
-            else if (inputmoney <= MinMoney())
+            else if (inputmoney < MinMoney())
             {
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(261), LogType.LogType_error);
             }

@@ -244,7 +244,7 @@ public class FuncUI : MonoBehaviour, IUIManager
             else
             {
                 
-                if (info.GetMaxProduceLvl() < info.GetProduceLvl())
+                if (info.GetMaxProduceLvl() <= info.GetProduceLvl())
                 {
                     //消失不能升级
                     btnlvlup.gameObject.SetActive(false);
@@ -448,7 +448,7 @@ public class FuncUI : MonoBehaviour, IUIManager
 
     void UpgradeEvent(bool isPlayAds,ProduceInfo dateinfo)
     {
-        if (!dateinfo.IsUpgradeFinish() || !dateinfo.IsOpen)
+        if (!dateinfo.IsUpgradeFinish() || !dateinfo.IsOpen || dateinfo.GetMaxProduceLvl() <= dateinfo.GetProduceLvl())
             return;
        
         GetUpGradeCost(dateinfo,out var needmoneystr,out var time);

@@ -68,7 +68,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
     //是否可以签到
     public bool IsCanSignIn()
     {
-        int day = Game.Instance.NetWorkTime.GetCurrentTime().Day;
+        int day = (Game.Instance.NetWorkTime.GetCurrentTime() - DateTime.MinValue).Days;
         if (day == persioninfo.signinday)
         {
             return false;
@@ -85,7 +85,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
     {
         if (b)
         {
-            int curday = Game.Instance.NetWorkTime.GetCurrentTime().Day;
+            int curday = (Game.Instance.NetWorkTime.GetCurrentTime() - DateTime.MinValue).Days;
             persioninfo.signinday = curday;
         }
         else
@@ -403,7 +403,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
     //判断是否有钱
     public bool IsEnoughMoney(BigInteger value)
     {
-        return value < persioninfo.money;
+        return value <= persioninfo.money;
     }
 
     public bool IsGetCar(int index)
@@ -1037,7 +1037,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
     {
         DateTime curTime = DateTime.Now;
         string header = string.Format("<kakaku  官方QQ群=\"{0}\" 郑重声明=\"为了避免存档失效，请勿随意修改存档\" name=\"{1}\" lvl=\"{2}\" money=\"{3}\" sw=\"{4}\" carinfo=\"{5}\" shataninfo=\"{6}\" lt=\"{7}\" dt=\"{8}\" jt=\"{9}\" ljts=\"{10}\" zs=\"{11}\" zs0=\"{12}\" zs1=\"{13}\" zs2=\"{14}\" gj=\"{15}\" sign=\"{16}\" sign2=\"{17}\">"
-            , GlobaleData.GetQQString(), GetPersonName2(), (int)PersonLvl, GetPersionMoney().ToString(), persioninfo.myshengwang, persioninfo.carinfo, persioninfo.shataninfo
+            , GlobaleData.GetQQString(), System.Security.SecurityElement.Escape(GetPersonName2()), (int)PersonLvl, GetPersionMoney().ToString(), persioninfo.myshengwang, persioninfo.carinfo, persioninfo.shataninfo
             , Game.Instance.NetWorkTime.GetCurrentTime().ToString(), persioninfo.doubleJaiSu, persioninfo.jiuhuiTime, persioninfo.lastTimeJiuHuisw
             , persioninfo.myzhuanshi, persioninfo.zs0, persioninfo.zs1, persioninfo.zs2, persioninfo.isadsgj, persioninfo.signinday, 0);
         return header;

@@ -193,7 +193,7 @@ public static class GlobaleData
 
     public static string GetRedColorHex()
     {
-        return "#c93756ff";
+        return "#c91432ff";
     }
 
     public static Color GetNormalColor()
@@ -413,8 +413,10 @@ public static class GlobaleData
         int minvalue = 9999;
         int maxvalue = 999999999;
         int offset = (date + 3) * 19 + date2*5;
+        Random.State oldstate = Random.state;
         Random.InitState(offset);
         int key = Random.Range(minvalue, maxvalue);
+        Random.state = oldstate;
         return key;
     }
     

@@ -105,9 +105,8 @@ public class LoadUI : MonoBehaviour, IUIManager {
             curStep += 0.02f;
             if(curStep>= stepTime) {
                 curStep = 0;
-                
+                curprocess += 1;
             }
-            curprocess += 1;
             SetProcess(curprocess);
             if (100 <= curprocess) {
                 SetLoadState(LoadState.LoadState_finish);

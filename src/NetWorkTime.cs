@@ -34,7 +34,7 @@ public class NetWorkTime : MonoBehaviour
 
     IEnumerator GetNetworkTime(string url)
     {
-        UnityWebRequest req = new UnityWebRequest(url);
+        using UnityWebRequest req = new UnityWebRequest(url);
         req.timeout = 3;
         yield return req.SendWebRequest();
         if (!req.isHttpError && !req.isNetworkError)

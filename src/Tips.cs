@@ -113,7 +113,7 @@ public static class Tips
 
     public static string GetTips()
     {
-        UnityEngine.Random.InitState(DateTime.Now.Second);
+        UnityEngine.Random.InitState((int)DateTime.Now.Ticks);
         int rand = UnityEngine.Random.Range(0, size);
 
         UnityEngine.Debug.Log("GetTips = " + rand);

@@ -26,7 +26,7 @@ public class Jobs17To25Tests : GameTest
         Assert.Equal(button, TextAt(Pop + "btnlist/0/Text"));
     }
 
-    //广告管理器里的广告位：0 激励视频，1 全屏视频
+    //广告管理器里的广告位：0 激励视频，1 全屏视频，2 第二批全屏视频
     static AdsCellBaseInfo AdCell(int i)
     {
         FieldInfo f = typeof(AdsManager).GetField("adsCellInfoList", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -64,12 +64,18 @@ public class Jobs17To25Tests : GameTest
         Assert.Equal(PersonalLvl.PersonalLvl_1, Data.PersonLvl);
         Assert.True(Shows("Game/funcUI/yijiansjNode"));
 
+        //满级的菜系钱够也不再升级
+        Cuisine(2).SetUseProLvl(100);
+        int t = 0;
+        Data.AddMoney(Cuisine(2).GetUpGradeCostInfo(ref t));
         Until(() => AdCell(0).IsReday());
         Do("call FuncUI.YiJianSJClick");
         AssertPopup(Lg(317), Lg(318, 90), Lg(246));
         Do("call PopBox.BtnClickEvent 0");
         Until(() => !Popup, 15);
-        for (int i = 0; i < 3; i++)
+        Assert.Equal(100, Cuisine(2).GetProduceLvl());
+        Assert.True(Cuisine(2).IsUpgradeFinish());
+        for (int i = 0; i < 2; i++)
         {
             Assert.Equal(2, Cuisine(i).GetProduceLvl());
             //2 级升级要 20 秒，缩短 90% 只剩 2 秒
@@ -235,8 +241,8 @@ public class Jobs17To25Tests : GameTest
     public void Ads()
     {
         //前一天播到了全屏广告：新的一天从激励视频重新开始
-        int today = DateTime.Now.Day;
-        PlayerPrefs.SetInt("playDays", today % 28 + 1);
+        int today = (DateTime.Now - DateTime.MinValue).Days;
+        PlayerPrefs.SetInt("playDays", today - 1);
         PlayerPrefs.SetInt("curShowType", 1);
         PlayerPrefs.SetInt("curPlayCount", 1);
         Load();
@@ -245,6 +251,17 @@ public class Jobs17To25Tests : GameTest
         Assert.Equal(today, PlayerPrefs.GetInt("playDays", 0));
         Assert.Equal(0, PlayerPrefs.GetInt("curShowType", -1));
         Assert.Equal(0, PlayerPrefs.GetInt("curPlayCount", -1));
+
+        //激励视频看了 6 秒就关掉，没有验证奖励：没有奖励
+        Do("call LoadUI.GoToGame");
+        Do("call FuncUI.DoubleJiaSuClick");
+        Do("call PopBox.BtnClickEvent 0");
+        Do("wait 6");
+        BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+        object ad = typeof(AdsCellInfo).GetField("rewardAd", field).GetValue(AdCell(0));
+        ((ByteDance.Union.IRewardAdInteractionListener)ad.GetType().GetField("listener", field).GetValue(ad)).OnAdClose();
+        Assert.Equal(0, Data.GetDoubleJiaSuTime());
+        Assert.Equal(0, Data.ChengJiuM.GetPlayAdsCount());
 
         //今天第 100 个激励视频之后换成全屏广告
         Engine.Clear();
@@ -275,6 +292,15 @@ public class Jobs17To25Tests : GameTest
         Assert.Equal(Lg(394), Toast);
         Assert.InRange(Data.GetDoubleJiaSuTime(), jiasu - 5, jiasu);
         Assert.Equal(1, Data.ChengJiuM.GetPlayAdsCount());
+
+        //今天第 2 个全屏广告之后换成第二批全屏广告
+        Engine.Clear();
+        PlayerPrefs.SetInt("curPlayCount", 2);
+        Player.BuildScene();
+        Load();
+        Until(() => AdCell(2).IsReday());
+        Assert.False(AdCell(0).IsReday() || AdCell(1).IsReday());
+        Assert.Equal(2, PlayerPrefs.GetInt("curShowType", -1));
     }
 
     [Fact]

@@ -150,7 +150,8 @@ public class Jobs1To8Tests : GameTest
         Do("call PopBox.BtnClickEvent 0");
         Assert.Equal(m - 1200, Money);
         Assert.True(Shows(Cells + "[0]/upgrade/cost: \"00:00:15\""));
-        Pass(14);
+        //剩下不到 0.001 秒时也要升完
+        Pass(14.9995f);
         Assert.Equal(1, Cuisine(0).GetProduceLvl());
         Pass(1);
         Assert.Equal(2, Cuisine(0).GetProduceLvl());
@@ -175,6 +176,11 @@ public class Jobs1To8Tests : GameTest
         Assert.Equal(Lg(69), Toast);
         Assert.Equal(m, Money);
         Assert.True(Cuisine(0).IsUpgradeFinish());
+
+        //满级 Lv.100：升级按钮消失
+        Cuisine(0).SetUseProLvl(100);
+        Pass(0);
+        Assert.False(Shows(Cells + "[0]/upgrade: button"));
     }
 
     [Fact]

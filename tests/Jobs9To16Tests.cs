@@ -40,10 +40,10 @@ public class Jobs9To16Tests : GameTest
         Until(() => Has("Game/jiuhuiUI/resultText", Lg(291, 10)));
         See("Game/funcUI/top/shengwang", Lg(46, Lg(112), 10));
         //钱不够：不弹窗
-        Data.DeductMoney(Money - cost);
+        Data.DeductMoney(Money - cost + 1);
         Do("call JiuHuiUI.JiuHuiClick");
         Assert.False(Game.Instance.PopBox.IsShowIng());
-        Assert.Equal(cost, Money);
+        Assert.Equal(cost - 1, Money);
     }
 
     [Fact]

@@ -170,13 +170,25 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void NameWithBracesSaves()
+    public void NameWithBracesOrQuotesSaves()
     {
         Enter();
-        Data.EditPersonName("老{王}");
+        Data.EditPersonName("老{王}\"&<店>");
         Data.SaveFile();
         Assert.True(Data.OpenFile());
-        Assert.Equal("老{王}", Data.PersonalName);
+        Assert.Equal("老{王}\"&<店>", Data.PersonalName);
+    }
+
+    //数据校验的 key 不改动游戏的随机数
+    [Fact]
+    public void DateKeyKeepsRandom()
+    {
+        UnityEngine.Random.InitState(7);
+        int draw = UnityEngine.Random.Range(0, 1000000);
+        UnityEngine.Random.InitState(7);
+        int key = GlobaleData.GetDateKey(5);
+        Assert.Equal(draw, UnityEngine.Random.Range(0, 1000000));
+        Assert.Equal(key, GlobaleData.GetDateKey(5));
     }
 
     [Fact]

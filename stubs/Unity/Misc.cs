@@ -27,6 +27,18 @@ namespace UnityEngine
     {
         private static System.Random generator = new System.Random();
 
+        /// <summary>The generator in use; InitState makes a new one, so setting an older state goes on from where it was.</summary>
+        public struct State
+        {
+            internal System.Random generator;
+        }
+
+        public static State state
+        {
+            get { return new State { generator = generator }; }
+            set { generator = value.generator; }
+        }
+
         public static void InitState(int seed)
         {
             generator = new System.Random(seed);

@@ -19,7 +19,7 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
         private Dictionary<string, string> responseHeaders;
@@ -52,6 +52,9 @@ namespace UnityEngine.Networking
 
         /// <summary>The response headers (content headers too), by case-insensitive name; null before a response.</summary>
         public Dictionary<string, string> GetResponseHeaders() => responseHeaders;
+
+        /// <summary>The response is released as soon as it is read, so there is nothing left to free.</summary>
+        public void Dispose() { }
 
         private async Task Send(string host)
         {
