@@ -1019,27 +1019,27 @@ public class ChengJiuInfo : CellDataInfo
                 break;
 
             case ChengJiuType.ChengJiuType_PersonalLvl_3:
-                reward.rewardvalue = 20 * 60;   //秒速
+                reward.rewardvalue = 20 * GlobaleData.ONEMINITE;   //秒速
                 reward.type = RewardType.RewardType_time;
                 break;
 
             case ChengJiuType.ChengJiuType_PersonalLvl_4:
-                reward.rewardvalue = 40 * 60;
+                reward.rewardvalue = 40 * GlobaleData.ONEMINITE;
                 reward.type = RewardType.RewardType_time;
                 break;
 
             case ChengJiuType.ChengJiuType_PersonalLvl_5:
-                reward.rewardvalue = 60 * 60;
+                reward.rewardvalue = 60 * GlobaleData.ONEMINITE;
                 reward.type = RewardType.RewardType_time;
                 break;
 
             case ChengJiuType.ChengJiuType_PersonalLvl_6:
-                reward.rewardvalue = 90 * 60;
+                reward.rewardvalue = 90 * GlobaleData.ONEMINITE;
                 reward.type = RewardType.RewardType_time;
                 break;
 
             case ChengJiuType.ChengJiuType_PersonalLvl_7:
-                reward.rewardvalue = 120 * 60;
+                reward.rewardvalue = 120 * GlobaleData.ONEMINITE;
                 reward.type = RewardType.RewardType_time;
                 break;
 

@@ -581,7 +581,7 @@ public class FuncUI : MonoBehaviour, IUIManager
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(328),LogType.LogType_error);
                 return;
             }
-            if ((int)palyAdsInfo.asdState != 100)
+            if (palyAdsInfo.asdState != AdsState.AdsState_playOk)
             {
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(328),LogType.LogType_error);
                 return;
@@ -644,7 +644,7 @@ public class FuncUI : MonoBehaviour, IUIManager
                     Game.Instance.LogTextUI.Show(LgManager.GetLgById(328),LogType.LogType_error);
                     return;
                 }
-                if ((int)palyAdsInfo.asdState != 100)
+                if (palyAdsInfo.asdState != AdsState.AdsState_playOk)
                 {
                     Game.Instance.LogTextUI.Show(LgManager.GetLgById(328),LogType.LogType_error);
                     return;

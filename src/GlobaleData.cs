@@ -157,7 +157,7 @@ public static class GlobaleData
     {
         int yearday = YearNum;
         int monthday = MonthNum;
-        int weekday = 7;
+        int weekday = WeekNum;
         TimeInfo info = new TimeInfo();
         info.totalDay = day;
         info.year = (day / yearday) + 1;

@@ -117,7 +117,7 @@ public class JiuHuiUI : MonoBehaviour, IUIManager {
     private void PlayAdsCallBack(PalyAdsInfo palyAdsInfo) {
         if (palyAdsInfo.asdState == AdsState.AdsState_playOk) {
             PersonalLvl curPersonLvl = Game.GameDataManager.PersonLvl;
-            if(1 <= (int)curPersonLvl) {
+            if(PersonalLvl.PersonalLvl_1 <= curPersonLvl) {
                 System.DateTime end = System.DateTime.Now;
                 System.TimeSpan ts = end - playAdsTime;
                 int allSeconds = (int)ts.TotalSeconds;
@@ -125,8 +125,7 @@ public class JiuHuiUI : MonoBehaviour, IUIManager {
                     Game.Instance.LogTextUI.Show(LgManager.GetLgById(328), LogType.LogType_error);
                     return;
                 }
-                int errorid = (int)palyAdsInfo.asdState;
-                if (errorid != 100) {
+                if (palyAdsInfo.asdState != AdsState.AdsState_playOk) {
                     Game.Instance.LogTextUI.Show(LgManager.GetLgById(328), LogType.LogType_error);
                     return;
                 }

@@ -13,6 +13,6 @@ public struct TimeInfo
     /// </summary>
     public bool IsMonthEnd()
     {
-        return day == 30;
+        return day == GlobaleData.MonthNum;
     }
 }
