@@ -99,26 +99,26 @@ public class AdsManager : MonoBehaviour
         int cCount = rewardcodeIdStr.Length;
         for (int i = 0; i < cCount; i++)
         {
-            AdsCellInfo info_AdsCellInfo = new AdsCellInfo(AdsType.AdsType_rewardVideo, rewardcodeIdStr[i]);
-            info_AdsCellInfo.myloadPlayEvent = AdsLoadPlayEvent;
-            adsCellInfoList.Add(info_AdsCellInfo);
+            AdsCellInfo cell = new AdsCellInfo(AdsType.AdsType_rewardVideo, rewardcodeIdStr[i]);
+            cell.myloadPlayEvent = AdsLoadPlayEvent;
+            adsCellInfoList.Add(cell);
         }
 
         cCount = fullScreencodeIdStr_qp.Length;
         for (int i = 0; i < cCount; i++)
         {
-            AdsCellInfo info_AdsCellInfo = new AdsCellInfo(AdsType.AdsType_fullScreenVideoAd, fullScreencodeIdStr_qp[i]);
-            info_AdsCellInfo.ShowType = 1;
-            info_AdsCellInfo.myloadPlayEvent = AdsLoadPlayEvent;
-            adsCellInfoList.Add(info_AdsCellInfo);
+            AdsCellInfo cell = new AdsCellInfo(AdsType.AdsType_fullScreenVideoAd, fullScreencodeIdStr_qp[i]);
+            cell.ShowType = 1;
+            cell.myloadPlayEvent = AdsLoadPlayEvent;
+            adsCellInfoList.Add(cell);
         }
         cCount = fullScreencodeIdStr_bp.Length;
         for (int i = 0; i < cCount; i++)
         {
-            AdsCellInfo info_AdsCellInfo = new AdsCellInfo(AdsType.AdsType_fullScreenVideoAd, fullScreencodeIdStr_bp[i]);
-            info_AdsCellInfo.ShowType = 2;
-            info_AdsCellInfo.myloadPlayEvent = AdsLoadPlayEvent;
-            adsCellInfoList.Add(info_AdsCellInfo);
+            AdsCellInfo cell = new AdsCellInfo(AdsType.AdsType_fullScreenVideoAd, fullScreencodeIdStr_bp[i]);
+            cell.ShowType = 2;
+            cell.myloadPlayEvent = AdsLoadPlayEvent;
+            adsCellInfoList.Add(cell);
         }
 
         Debug.Log("init ads");

@@ -35,7 +35,7 @@ public class CaiPuUI : MonoBehaviour,IUIManager
 
     private void OnUpdateCellInfo(ScroViewCell cell, CellDataInfo dataInfo)
     {
-        CaiCellInfo curdateinfo = (CaiCellInfo)dataInfo;
+        CaiCellInfo caiInfo = (CaiCellInfo)dataInfo;
         Text nametext = cell.transform.Find("name").GetComponent<Text>();
         Text destext = cell.transform.Find("des").GetComponent<Text>();
         Text locktext = cell.transform.Find("lock").GetComponent<Text>();
@@ -43,7 +43,7 @@ public class CaiPuUI : MonoBehaviour,IUIManager
         Transform ublockcaipu = cell.transform.Find("ublockcaipu");
         Transform geticon = cell.transform.Find("geticon");
 
-        int lockLvl = curdateinfo.UnlockLvl;
+        int lockLvl = caiInfo.UnlockLvl;
         if (lockLvl == 0)
         {
             locktext.gameObject.SetActive(false);
@@ -55,7 +55,7 @@ public class CaiPuUI : MonoBehaviour,IUIManager
             ublockcaipu.gameObject.SetActive(false);
             geticon.gameObject.SetActive(false);
             locktext.text = string.Format(LgManager.GetLgById(326),curShowProduceInfo.GetName(),lockLvl);
-            int caipuLvl = curdateinfo.UnlockLvl;
+            int caipuLvl = caiInfo.UnlockLvl;
             int produceLvl = curShowProduceInfo.GetProduceLvl();
             if (caipuLvl <= produceLvl)
             {
@@ -63,8 +63,8 @@ public class CaiPuUI : MonoBehaviour,IUIManager
             }
         }
 
-        nametext.text = curdateinfo.GetName();
-        destext.text = curdateinfo.GetDes();
+        nametext.text = caiInfo.GetName();
+        destext.text = caiInfo.GetDes();
     }
 
     public void Show()

@@ -80,10 +80,10 @@ public class ChengJiuUI : MonoBehaviour,IUIManager
 	private void UpdateList(bool isreset)
 	{
 		List<CellDataInfo> alllist = new List<CellDataInfo> ();
-		int res=Game.GameDataManager.GetChengJiuList (alllist);
+		int finishCount=Game.GameDataManager.GetChengJiuList (alllist);
 		scroViewList.UpdateShow (alllist,isreset);
 		titleText.text = LgManager.GetLgById (147);
-		numText.text =string.Format ("{0}:{1}/{2}",LgManager.GetLgById(148), res, alllist.Count);
+		numText.text =string.Format ("{0}:{1}/{2}",LgManager.GetLgById(148), finishCount, alllist.Count);
 	}
 	public void Hide()
 	{

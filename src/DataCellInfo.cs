@@ -293,20 +293,20 @@ public class ProduceInfo : CellDataInfo
         {
             int temp_makelvl = this.GetMakeLvl();
             long profit = GetBaseProfitBy_UnLockCaoPu_Makelvl(UnLockCaiPuIndex, temp_makelvl);
-            float fOffset = Game.GameDataManager.GetSWAddProfitRate();
-            long SWOffset = (long)(profit * fOffset);
-            int zsOffset = Game.GameDataManager.GetZhuanShiBuffRate();
-            long ZSOffset = profit * zsOffset;
+            float swRate = Game.GameDataManager.GetSWAddProfitRate();
+            long SWOffset = (long)(profit * swRate);
+            int zsRate = Game.GameDataManager.GetZhuanShiBuffRate();
+            long ZSOffset = profit * zsRate;
             long offsetTotal = SWOffset + ZSOffset;
             long profittt = profit + offsetTotal;
 
             if (Game.GameDataManager.IsGuaJiData && !Game.GameDataManager.IsAdsGuaJi())
             {
-                int valueMin = 0;
-                int valueMax = 0;
-                GlobaleData.GetGuaJiRate(ref valueMin, ref valueMax);
-                float radompercent = valueMin / 100.0f;
-                profittt = (long)(profittt * radompercent);
+                int zsGuaji = 0;
+                int adsGuaji = 0;
+                GlobaleData.GetGuaJiRate(ref zsGuaji, ref adsGuaji);
+                float rate = zsGuaji / 100.0f;
+                profittt = (long)(profittt * rate);
             }
 
             BigInteger2.BigInteger profitBig = (BigInteger2.BigInteger)profittt;

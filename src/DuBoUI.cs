@@ -184,8 +184,8 @@ public class DuBoUI : MonoBehaviour,IUIManager
                 return;
             }
             long inputmoney = GetInputMoney(); 
-            BigInteger minmoney = Game.GameDataManager.GetPersionMoney();
-            if (minmoney < inputmoney)
+            BigInteger personMoney = Game.GameDataManager.GetPersionMoney();
+            if (personMoney < inputmoney)
             {
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(69), LogType.LogType_error);
             }

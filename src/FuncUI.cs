@@ -193,10 +193,10 @@ public class FuncUI : MonoBehaviour, IUIManager
             var swrate = GameDataManager.GetSWAddProfitRate();
             var swAddMoney = (long) (money * swrate);
 
-            var showZhunshi = GameDataManager.GetZhuanShiBuffRate();
-            var zhunshilOU = money * showZhunshi;
+            var zhuanshiRate = GameDataManager.GetZhuanShiBuffRate();
+            var zhuanshiAddMoney = money * zhuanshiRate;
 
-            var totalmoney = swAddMoney + zhunshilOU;
+            var totalmoney = swAddMoney + zhuanshiAddMoney;
             var strmoneyadd = GlobaleData.MoneySplit(totalmoney.ToString());
             moneygrow.text = string.Format("{0} + {1}", GlobaleData.MoneySplit(money.ToString()), strmoneyadd);
             var costime = info.GetProfitTime();
@@ -252,8 +252,8 @@ public class FuncUI : MonoBehaviour, IUIManager
                 else
                 {
                     title.text = LgManager.GetLgById(267);
-                    var levup = 0;
-                    var needmoney = info.GetUpGradeCostInfo(ref levup);
+                    var upgradeTime = 0;
+                    var needmoney = info.GetUpGradeCostInfo(ref upgradeTime);
 
                     if (GameDataManager.IsEnoughMoney(needmoney))
                     {
@@ -291,10 +291,10 @@ public class FuncUI : MonoBehaviour, IUIManager
 
     private void GetUpGradeCost(ProduceInfo info,out string strmoney,out int time)
     {
-        var tiemmm = 0;
-        var needmoney = info.GetUpGradeCostInfo(ref tiemmm);
+        var upgradeTime = 0;
+        var needmoney = info.GetUpGradeCostInfo(ref upgradeTime);
         strmoney = needmoney.ToString();
-        time = tiemmm;
+        time = upgradeTime;
     }
 
     public int GetAdsReduceRate()

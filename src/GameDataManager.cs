@@ -872,15 +872,15 @@ public class GameDataManager : MonoBehaviour, IGameManager
             persioninfo.signinday = int.Parse(root.Attributes["sign"].Value);
 
             XmlNodeList productlist = doc.SelectSingleNode("kakaku").ChildNodes;
-            foreach (XmlElement list in productlist)
+            foreach (XmlElement ele in productlist)
             {
-                if (list.Name == "producelist")
+                if (ele.Name == "producelist")
                 {                 
-                    OpenProducemList(list);
+                    OpenProducemList(ele);
                 }
                 else
                 {
-                    Debug.Log("other node :" + list.Name);
+                    Debug.Log("other node :" + ele.Name);
                 }
             }
 
@@ -1026,10 +1026,10 @@ public class GameDataManager : MonoBehaviour, IGameManager
         }
         XmlNodeList infolist = elm.ChildNodes;
 
-        foreach (XmlElement list in infolist)
+        foreach (XmlElement ele in infolist)
         {
-            ProduceType type = (ProduceType)(int.Parse(list.GetAttribute("type")));
-            produceInfoList[(int)type].Open(list);
+            ProduceType type = (ProduceType)(int.Parse(ele.GetAttribute("type")));
+            produceInfoList[(int)type].Open(ele);
         }
     }
 

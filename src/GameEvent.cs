@@ -139,9 +139,9 @@ public class SignInTips : GameEvent
 /// </summary>
 public class ADSProfit : GameEvent
 {
-    private long v1;
+    private long minProfit;
     private int showCount;
-    private long v2 = 2L;
+    private long maxProfit = 2L;
     private float looptime = 60f;
 
     public ADSProfit(float time)
@@ -168,12 +168,12 @@ public class ADSProfit : GameEvent
         return value;
     }
 
-    void zhuanshiNum(ref int num1, ref int num2)
+    void zhuanshiNum(ref int minZhuanshi, ref int maxZhuanshi)
     {
         int lvl = (int)Game.GameDataManager.PersonLvl;
-        num1 = Mathf.Max(1, lvl);
-        num1 = Mathf.Min(5, num1);
-        num2 = (num1 + 2);
+        minZhuanshi = Mathf.Max(1, lvl);
+        minZhuanshi = Mathf.Min(5, minZhuanshi);
+        maxZhuanshi = (minZhuanshi + 2);
     }
 
     public override bool Run()
@@ -187,13 +187,13 @@ public class ADSProfit : GameEvent
         int lvl = (int)Game.GameDataManager.PersonLvl;
         {
             long resultProfit = perProfit * 60 * (10 + showCount * 4 + lvl * 2);
-            v1 = resultProfit;
-            v2 = perProfit * 60 * (15 + showCount * 4 + lvl * 5);
+            minProfit = resultProfit;
+            maxProfit = perProfit * 60 * (15 + showCount * 4 + lvl * 5);
         }
 
-        int num1 = 0;
-        int num2 = 0;
-        zhuanshiNum(ref num1, ref num2);
+        int minZhuanshi = 0;
+        int maxZhuanshi = 0;
+        zhuanshiNum(ref minZhuanshi, ref maxZhuanshi);
 
         int[] eventsIdx = { 6,7,8,9,10,11,12};
         int idx = UnityEngine.Random.Range(0, eventsIdx.Length);
@@ -201,9 +201,9 @@ public class ADSProfit : GameEvent
         int deltaTime = (int)Time.deltaTime;
         PopBoxInfo info = new PopBoxInfo(string.Empty);
         info.title = string.Empty;
-        string z = string.Format(LgManager.GetLgById(302), GetZhuanShiRate(), num1, num2);
+        string zhuanshiDes = string.Format(LgManager.GetLgById(302), GetZhuanShiRate(), minZhuanshi, maxZhuanshi);
         string tips = string.Format("{0}\n( {1} ~ {2} )\n\n {3}"
-            , LgManager.GetEventDes(eventsIdx[idx]), GlobaleData.MoneySplit(v1.ToString()), GlobaleData.MoneySplit(v2.ToString()),z);
+            , LgManager.GetEventDes(eventsIdx[idx]), GlobaleData.MoneySplit(minProfit.ToString()), GlobaleData.MoneySplit(maxProfit.ToString()),zhuanshiDes);
         info.des = tips;
         info.btnTitle[0] = LgManager.GetLgById(124);
         info.isShowClose = true;
@@ -231,23 +231,23 @@ public class ADSProfit : GameEvent
     {
         if (info.asdState == AdsState.AdsState_playOk)
         {
-            long addMoney = (long)UnityEngine.Random.Range((float)v1, (float)v2);
+            long addMoney = (long)UnityEngine.Random.Range((float)minProfit, (float)maxProfit);
             ResetTime(true);
 
-            int num1 = 0;
-            int num2 = 0;
-            zhuanshiNum(ref num1, ref num2);
+            int minZhuanshi = 0;
+            int maxZhuanshi = 0;
+            zhuanshiNum(ref minZhuanshi, ref maxZhuanshi);
             int zhaunshi = 0;
             if (UnityEngine.Random.Range(0,100) < GetZhuanShiRate())
             {
-                zhaunshi = num1;
+                zhaunshi = minZhuanshi;
                 if (UnityEngine.Random.Range(0, 100) < 3)
                 {
-                    zhaunshi = (num1+1);
+                    zhaunshi = (minZhuanshi+1);
                 }
                 else if (UnityEngine.Random.Range(0, 100) == 99)
                 {
-                    zhaunshi= (num1+2);
+                    zhaunshi= (minZhuanshi+2);
                 }
                 Game.GameDataManager.AddZhunShi(zhaunshi);
             }

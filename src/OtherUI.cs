@@ -67,8 +67,8 @@ public class OtherUI : MonoBehaviour, IUIManager {
 
 
     public void UpdateZhuanShiInfo() {
-        int shengwang = Game.GameDataManager.GetShowZhunshiNum();
-        zhuanshitext.text = string.Format(LgManager.GetLgById(298), shengwang);
+        int zhuanshi = Game.GameDataManager.GetShowZhunshiNum();
+        zhuanshitext.text = string.Format(LgManager.GetLgById(298), zhuanshi);
         int addprofitRateNum = Game.GameDataManager.GetZhuanShiBuffRate()*100;
         string strRate = string.Format("{0}%", addprofitRateNum.ToString());
         addbufftext.text = string.Format(LgManager.GetLgById(285), strRate);

@@ -23,8 +23,8 @@ public class ZiChanCell : MonoBehaviour
 
     public void UpdateInfo()
     {
-        Transform getGame = transform.Find("get");
-        getGame.gameObject.SetActive(IsGet);
+        Transform getTran = transform.Find("get");
+        getTran.gameObject.SetActive(IsGet);
         Text titleText = transform.Find("Text").GetComponent<Text>();
         titleText.text = Title;
     }
@@ -182,20 +182,20 @@ public class ZiChanUI : MonoBehaviour,IUIManager
         }
         long price = curCarInfo.Price();
         int shengwang = 0;
-        string longstr = string.Empty;
+        string ziChanName = string.Empty;
 
         
         if (curZiChanType == 0)
         {
             price = curCarInfo.Price();
             shengwang = 100;
-            longstr = curCarInfo.name;
+            ziChanName = curCarInfo.name;
         }
         else
         {
             price = curShanCanInfo.Price();
             shengwang = 200;
-            longstr = curShanCanInfo.name;
+            ziChanName = curShanCanInfo.name;
         }
 
         bool isEnoughMoney = Game.GameDataManager.DeductMoney(price);
@@ -203,8 +203,8 @@ public class ZiChanUI : MonoBehaviour,IUIManager
         if (isEnoughMoney)
         {
             //Get
-            string bogStr = string.Format(LgManager.GetLgById(257),longstr);
-            Game.Instance.LogTextUI.Show(bogStr, LogType.LogType_good);
+            string logStr = string.Format(LgManager.GetLgById(257),ziChanName);
+            Game.Instance.LogTextUI.Show(logStr, LogType.LogType_good);
             if (curZiChanType == 0)
             {
                 Game.GameDataManager.SetGetCar(curclickIndex);
@@ -235,8 +235,8 @@ public class ZiChanUI : MonoBehaviour,IUIManager
 
     public void UpdateSWInfo()
     {
-        int wocao = Game.GameDataManager.GetShowShengWang();
-        swtext.text = string.Format(LgManager.GetLgById(284), wocao);
+        int shengwang = Game.GameDataManager.GetShowShengWang();
+        swtext.text = string.Format(LgManager.GetLgById(284), shengwang);
         float swbuff = Game.GameDataManager.GetSWAddProfitRate() * 100;
         string swbuffSt = string.Format("{0}%",swbuff.ToString("F2"));
         swbufftext.text =  string.Format(LgManager.GetLgById(285), swbuffSt);
