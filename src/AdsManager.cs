@@ -195,7 +195,6 @@ public class AdsManager : MonoBehaviour
             }
         }
 
-        int adsSCount = adsShowcount.Length;
         int nowDay = (DateTime.Now - DateTime.MinValue).Days;
         int playDay = playadsconfig.playDays;
         int curShowType = playadsconfig.curShowType;

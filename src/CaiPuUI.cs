@@ -55,9 +55,8 @@ public class CaiPuUI : MonoBehaviour,IUIManager
             ublockcaipu.gameObject.SetActive(false);
             geticon.gameObject.SetActive(false);
             locktext.text = string.Format(LgManager.GetLgById(326),curShowProduceInfo.GetName(),lockLvl);
-            int caipuLvl = caiInfo.UnlockLvl;
             int produceLvl = curShowProduceInfo.GetProduceLvl();
-            if (caipuLvl <= produceLvl)
+            if (lockLvl <= produceLvl)
             {
                 ublockcaipu.gameObject.SetActive(true);
             }

@@ -68,7 +68,7 @@ public class ChengJiuManager : IGameManager
         {
             if (!info.IsFinish)
             {
-                bool isFinish = info.CheckUpdate();
+                info.CheckUpdate();
             }
         }
 
@@ -221,8 +221,6 @@ public class ChengJiuManager : IGameManager
 
     private string SaveFileHeader()
     {
-        var timenow = DateTime.Now;
-
         string head = string.Format("<kakaku  keyindex=\"{0}\" cdkindex=\"{1}\" 官方QQ群=\"{2}\" 郑重声明=\"为了避免成就存档失效，请勿随意修改存档\">",
             GetKeyIndex(), GetCDKey(), GlobaleData.GetQQString());
 

@@ -58,8 +58,7 @@ public class ChengJiuUI : MonoBehaviour,IUIManager
 	{
         GameObject obj = EventSystem.current.currentSelectedGameObject;
         ScroViewCell cell = obj.transform.parent.GetComponent<ScroViewCell>();
-        ChengJiuInfo info = (ChengJiuInfo)cell.CellData;
-        curdateinfo = info;
+        curdateinfo = (ChengJiuInfo)cell.CellData;
         if (null == curdateinfo || !curdateinfo.IsFinish || curdateinfo.IsGet)
         {
             Debug.Log("error chengjiu info");

@@ -187,7 +187,7 @@ public class ProduceInfo : CellDataInfo
         long profit = GetBaseProfitBy_UnLockCaoPu_Makelvl(UnLockCaiPuIndex, temp_makelvl);
         float offset1 = Game.GameDataManager.GetSWAddProfitRate();
         float offset2 = Game.GameDataManager.GetZhuanShiBuffRate();
-        profit = (long)((float)profit + profit * (offset1 + offset2));
+        profit = (long)(profit + profit * (offset1 + offset2));
 
         float cd = this.GetProfitCD(temp_makelvl);
         cd = Mathf.Max(1, cd);
@@ -913,7 +913,7 @@ public class ChengJiuInfo : CellDataInfo
         if ((int)ChengJiuType >= (int)ChengJiuType.ChengJiuType_PersonalLvl_1 &&
             (int)ChengJiuType <= (int)ChengJiuType.ChengJiuType_PersonalLvl_10)
         {
-            return string.Format(LgManager.GetChenhgJiuName(this.ChengJiuType), LgManager.GetPersonalLvlStr2((int)(ChengJiuType) + 1));
+            return string.Format(LgManager.GetChenhgJiuName(this.ChengJiuType), LgManager.GetPersonalLvlStr2((int)ChengJiuType + 1));
         }
         else if ((int)ChengJiuType >= (int)ChengJiuType.ChengJiuType_playads_0 &&
             (int)ChengJiuType <= (int)ChengJiuType.ChengJiuType_playads_6)
@@ -942,7 +942,7 @@ public class ChengJiuInfo : CellDataInfo
         if ((int)ChengJiuType >= (int)ChengJiuType.ChengJiuType_PersonalLvl_1 &&
             (int)ChengJiuType <= (int)ChengJiuType.ChengJiuType_PersonalLvl_10)
         {
-            return string.Format(LgManager.GetChenhgJiuDes(this.ChengJiuType), LgManager.GetPersonalLvlStr2((int)(ChengJiuType) + 1));
+            return string.Format(LgManager.GetChenhgJiuDes(this.ChengJiuType), LgManager.GetPersonalLvlStr2((int)ChengJiuType + 1));
         }
         return string.Format(LgManager.GetChenhgJiuDes(this.ChengJiuType), max);
     }

@@ -126,8 +126,7 @@ public class DuBoUI : MonoBehaviour,IUIManager
     {
         int set_point = GetSetPoint();
         Random.InitState((int)System.DateTime.Now.Ticks);
-        int pointt = Random.Range(1, 7);
-        randomPoint = pointt;
+        randomPoint = Random.Range(1, 7);
         randomSize = Random.Range(40, 55); //0.1*40=4
         SetDuBoState(DuBoState.DuBoState_ing);
     }

@@ -349,7 +349,6 @@ public class FuncUI : MonoBehaviour, IUIManager
             GetUpGradeCost(curProduceInfo,out needmoneystr,out time);
             var rate = GetAdsReduceRate();
             var rateTime = (int) (time * (100-rate)*0.01f);
-            var lv = curProduceInfo.GetProduceLvl();
 
             if (time < 60)
             {

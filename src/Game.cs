@@ -153,7 +153,7 @@ public class Game : MonoBehaviour
 
     public bool IsPlayBGM()
     {
-        var key = ("bgm");
+        var key = "bgm";
         int value = PlayerPrefs.GetInt(key, 1);
         return value == 1; 
     }

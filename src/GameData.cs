@@ -11,9 +11,7 @@ public static class GameData
 
     static public int GetSoundState()
     {
-        int value = 1;
-        value = PlayerPrefs.GetInt(GetSoundKey(), 1);
-        return value;
+        return PlayerPrefs.GetInt(GetSoundKey(), 1);
     }
 
     static public string GetCurIconIdKey()
@@ -23,9 +21,7 @@ public static class GameData
 
     static public int GetCurIconId()
     {
-        int value = 0;
-        value = PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
-        return value;
+        return PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
     }
 
     static public void SetCurIconId(int iconid)
@@ -40,8 +36,7 @@ public static class GameData
 
     static public int GetBgCellIsUnLock(int iconId)
     {
-        int value = 0;
-        value = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
+        int value = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
         if(iconId == 0 || iconId ==1)
         {
             value = 1;

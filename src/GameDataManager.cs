@@ -217,7 +217,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
         int lvl = (int)PersonLvl;
         int maxlvl = targetInfoList.Count;
         lvl = Mathf.Min(maxlvl - 1, lvl);
-        int v = (int)(15 + lvl * 2);
+        int v = 15 + lvl * 2;
         BigInteger cost = targetInfoList[lvl].needMoney / v / 100 * 100;
         return cost;
     }
@@ -331,7 +331,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
 
     public void SetIsAdsGuaJi(bool b)
     {
-        persioninfo.isadsgj = (b == true) ? 1 : 0;
+        persioninfo.isadsgj = b ? 1 : 0;
     }
 
     public void SetZhunshiState(int index)
@@ -468,9 +468,8 @@ public class GameDataManager : MonoBehaviour, IGameManager
         return totalv;
     }
 
-    public void SWJiangChange(int v)
+    public void SWJiangChange(int d)
     {
-        int d = v;
         string logtest = string.Empty;
         if (d < 0)
         {
@@ -972,9 +971,7 @@ public class GameDataManager : MonoBehaviour, IGameManager
         //完整字符串
         string filestring = string.Format("{0}\n{1}\n</kakaku>", savestr, filetailstr);
 
-        string totalfilestring = filestring;
-
-        string newtotalfilestring = StrHadle.EncryptDES(totalfilestring, enKey);
+        string newtotalfilestring = StrHadle.EncryptDES(filestring, enKey);
 
         int totalstrlen = newtotalfilestring.Length;
         sw.Stop();

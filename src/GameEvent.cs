@@ -185,11 +185,8 @@ public class ADSProfit : GameEvent
             return false;
         }
         int lvl = (int)Game.GameDataManager.PersonLvl;
-        {
-            long resultProfit = perProfit * 60 * (10 + showCount * 4 + lvl * 2);
-            minProfit = resultProfit;
-            maxProfit = perProfit * 60 * (15 + showCount * 4 + lvl * 5);
-        }
+        minProfit = perProfit * 60 * (10 + showCount * 4 + lvl * 2);
+        maxProfit = perProfit * 60 * (15 + showCount * 4 + lvl * 5);
 
         int minZhuanshi = 0;
         int maxZhuanshi = 0;
@@ -198,7 +195,6 @@ public class ADSProfit : GameEvent
         int[] eventsIdx = { 6,7,8,9,10,11,12};
         int idx = UnityEngine.Random.Range(0, eventsIdx.Length);
 
-        int deltaTime = (int)Time.deltaTime;
         PopBoxInfo info = new PopBoxInfo(string.Empty);
         info.title = string.Empty;
         string zhuanshiDes = string.Format(LgManager.GetLgById(302), GetZhuanShiRate(), minZhuanshi, maxZhuanshi);

@@ -77,7 +77,7 @@ public class JiuHuiUI : MonoBehaviour, IUIManager {
             PopBoxInfo info = new PopBoxInfo(string.Empty);
             info.title = LgManager.GetLgById(267);
             info.des = string.Format(LgManager.GetLgById(288), GlobaleData.MoneySplit(cost.ToString()), GlobaleData.TimeToStr(needTime), adsRate, GlobaleData.TimeToStr(finnalNeedTime));
-            info.btnTitle[0] = LgManager.GetLgById(290); ;
+            info.btnTitle[0] = LgManager.GetLgById(290);
             info.btnTitle[1] = LgManager.GetLgById(289);
             info.isShowClose = true;
             info.IsShowFreeADs = true;
@@ -101,8 +101,7 @@ public class JiuHuiUI : MonoBehaviour, IUIManager {
         if (type ==0) {
             playAdsTime = System.DateTime.Now;
 
-            PalyAdsInfo pa;
-            pa = new PalyAdsInfo();
+            PalyAdsInfo pa = new PalyAdsInfo();
             pa.palyAdsCallBack = PlayAdsCallBack;
             AdsManager.Instance.PlayAds(pa);
             return 1;

@@ -12,7 +12,7 @@ public class OtherGame : MonoBehaviour {
             return;
         }
         
-        for(GameType i = GameType.GameType_kjxxl; i < GameType.GameType_count; i = (GameType)(i + 1)) {
+        for(GameType i = GameType.GameType_kjxxl; i < GameType.GameType_count; i++) {
             AddCell(i);
         }
     }

@@ -63,7 +63,7 @@ public class ScroViewList : MonoBehaviour
                 return cell;
             }
         }
-        cell = cell = GameObject.Instantiate(cellPrefab);
+        cell = GameObject.Instantiate(cellPrefab);
         cell.Scroviewlist = this;
         cell.transform.SetParent(GetScrollRect().content.transform);
         cell.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);

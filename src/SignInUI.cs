@@ -68,8 +68,7 @@ public class SignInUI : MonoBehaviour, IUIManager
         bool isSelAds = isSelAdsNode.isOn;
         if(isSelAds)
         {
-            PalyAdsInfo info ;
-            info = new PalyAdsInfo();
+            PalyAdsInfo info = new PalyAdsInfo();
             info.palyAdsCallBack = PlayAdsCallBack;
             AdsManager.Instance.PlayAds(info);
         }
